@@ -54,10 +54,10 @@ public static class Scenes
         {
             blocTypes = new List<BlocConfiguration.BlocType>
             {
-                new BlocConfiguration.BlocType { id = 0, points = 1, resistance = 1, color = new Color(1, 0.5f, 0.8f) },
-                new BlocConfiguration.BlocType { id = 1, points = 2, resistance = 2, color = new Color(0, 0.8f, 0) },
-                new BlocConfiguration.BlocType { id = 2, points = 3, resistance = 3, color = new Color(1, 0.9f, 0) },
-                new BlocConfiguration.BlocType { id = 3, points = 4, resistance = 4, color = new Color(1, 0.5f, 0) },
+                new BlocConfiguration.BlocType { id = 0, points = 1, resistance = 2, color = new Color(1, 0.5f, 0.8f) },
+                new BlocConfiguration.BlocType { id = 1, points = 2, resistance = 3, color = new Color(0, 0.8f, 0) },
+                new BlocConfiguration.BlocType { id = 2, points = 3, resistance = 4, color = new Color(1, 0.9f, 0) },
+                new BlocConfiguration.BlocType { id = 3, points = 4, resistance = 5, color = new Color(1, 0.5f, 0) },
             },
         };
         config.prefab = Bloc(config, "bloc");

@@ -73,16 +73,16 @@ public class Jobs : Partie
     [Fact]
     public void BlockHitTakesDamageOffThenBreaksOnce()
     {
-        Niveau(2);
-        GameObject vert = Blocs.First(b => b.GetComponent<BlocBehaviour>().id == 1);
-        Toucher(vert);
-        Assert.Equal("1", vert.GetComponent<BlocBehaviour>().numeroResistancetext.text);
-        Assert.Equal(28, GenerationBloc.Instance.compteurBloc);
-        Toucher(vert, "collGauche");
-        Assert.Equal((2, 2, 27), (XPVariables.Instance.score, XPVariables.Instance.XPActu, GenerationBloc.Instance.compteurBloc));
-        Assert.Contains("no enabled collider", Toucher(vert, "collHaut"));
+        Run("click buttonPlay");
+        GameObject rose = Blocs[0];
+        Toucher(rose);
+        Assert.Equal("1", rose.GetComponent<BlocBehaviour>().numeroResistancetext.text);
+        Assert.Equal(24, GenerationBloc.Instance.compteurBloc);
+        Toucher(rose, "collGauche");
+        Assert.Equal((1, 1, 23), (XPVariables.Instance.score, XPVariables.Instance.XPActu, GenerationBloc.Instance.compteurBloc));
+        Assert.Contains("no enabled collider", Toucher(rose, "collHaut"));
         Run("wait 1");
-        Assert.Equal(0f, vert.transform.localScale.x);
+        Assert.Equal(0f, rose.transform.localScale.x);
     }
 
     [Fact]

@@ -24,8 +24,7 @@ public class Regles : Partie
         XPVariables.Instance.degatBall = 2;
         GameObject orange = Blocs.First(b => b.GetComponent<BlocBehaviour>().id == 3);
         Toucher(orange);
-        Assert.Equal("2", orange.GetComponent<BlocBehaviour>().numeroResistancetext.text);
-        Toucher(orange, "collHaut");
+        Assert.Equal("3", orange.GetComponent<BlocBehaviour>().numeroResistancetext.text);
         orange.GetComponent<BlocBehaviour>().numeroResistance = -3;
         Run("wait 0.5");
         Assert.Equal((111, 4), (GenerationBloc.Instance.compteurBloc, XPVariables.Instance.score));

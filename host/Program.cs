@@ -72,7 +72,7 @@ public static class Host
                     button.onClick.Invoke();
                     break;
                 case "hit":
-                    if (!Engine.Contact(GameObject.FindGameObjectWithTag("ball"), Find(words[1])))
+                    if (!Engine.Contact(GameObject.FindGameObjectWithTag("ball") ?? throw new ArgumentException("no ball here"), Find(words[1])))
                     {
                         return $"{words[1]} has no enabled collider\n";
                     }

@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 
 namespace DG.Tweening
 {
-    public enum ShakeRandomnessMode { Full, Harmonic }
+    public enum ShakeRandomnessMode { Full }
 
     public class Tween
     {

@@ -227,21 +227,16 @@ namespace UnityEngine
         {
             for (int i = 0; i < objects.Count; i++)
             {
-                foreach (MonoBehaviour b in Running(objects[i]).Where(b => !b.started))
+                foreach (MonoBehaviour b in Running(objects[i]))
                 {
-                    b.started = true;
-                    Call(b, "Start");
+                    Begin(b);
                 }
             }
             foreach (GameObject o in objects.ToArray())
             {
                 foreach (MonoBehaviour b in Running(o))
                 {
-                    if (!b.started)
-                    {
-                        b.started = true;
-                        Call(b, "Start");
-                    }
+                    Begin(b);
                     Call(b, "Update");
                 }
             }
@@ -312,6 +307,16 @@ namespace UnityEngine
             if (routine.MoveNext())
             {
                 routines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
+            }
+        }
+
+        /// <summary>Start, once, before the first Update.</summary>
+        static void Begin(MonoBehaviour b)
+        {
+            if (!b.started)
+            {
+                b.started = true;
+                Call(b, "Start");
             }
         }
 

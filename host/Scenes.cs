@@ -124,19 +124,13 @@ public static class Scenes
     static void GameOver()
     {
         gameOverBehaviour fin = Objet("gameOver").AddComponent<gameOverBehaviour>();
-        fin.scoreText = Texte("scoreText", 0, 1);
-        fin.highScoreText = Texte("highScoreText", 0, 0);
-        fin.niveauMaxText = Texte("niveauMaxText", 0, -1);
-        BoutonMenu();
+        (fin.scoreText, fin.highScoreText, fin.niveauMaxText) = Resultats("niveauMaxText");
     }
 
     static void Victoire()
     {
         victoryBehaviour victoire = Objet("victory").AddComponent<victoryBehaviour>();
-        victoire.scoreText = Texte("scoreText", 0, 1);
-        victoire.highScoreText = Texte("highScoreText", 0, 0);
-        victoire.niveauText = Texte("niveauText", 0, -1);
-        BoutonMenu();
+        (victoire.scoreText, victoire.highScoreText, victoire.niveauText) = Resultats("niveauText");
     }
 
     static void Dropdown()
@@ -190,10 +184,13 @@ public static class Scenes
         return (carte, Bouton("fond" + numero, 0, 0, reveler, carte.transform).AddComponent<Image>());
     }
 
-    static void BoutonMenu()
+    /// <summary>The texts of the game over and victory scenes, and their button back to the menu.</summary>
+    static (TextMeshProUGUI, TextMeshProUGUI, TextMeshProUGUI) Resultats(string niveau)
     {
+        var textes = (Texte("scoreText", 0, 1), Texte("highScoreText", 0, 0), Texte(niveau, 0, -1));
         buttonBehaviour boutons = Objet("buttonBehaviour").AddComponent<buttonBehaviour>();
         Bouton("boutonMenuPrincipal", 0, -3, boutons.buttonMenuPrincipal);
+        return textes;
     }
 
     static GameObject Objet(string nom, float x = 0, float y = 0, string tag = "Untagged", Transform parent = null)

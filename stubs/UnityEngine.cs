@@ -34,11 +34,12 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.GetValue(c) is Object o && copies.TryGetValue(o, out Object copie))
+                        object valeur = f.GetValue(c);
+                        if (valeur is Object o && copies.TryGetValue(o, out Object copie))
                         {
                             f.SetValue(c, copie);
                         }
-                        else if (f.GetValue(c) is Object[] tableau)
+                        else if (valeur is Object[] tableau)
                         {
                             var nouveau = (Object[])tableau.Clone();
                             for (int i = 0; i < tableau.Length; i++)

@@ -79,7 +79,8 @@ public class BallBehaviour : MonoBehaviour
             //qu'une seule fois pour mettre en pause
             if (eteAppelle2 == false)
             {
-                direcEnreg2 = direc;
+                // Under pauseMode, direc is already zero; the direction to keep is in direcEnreg.
+                direcEnreg2 = eteAppelle ? direcEnreg : direc;
                 direc = new Vector2(0f, 0f);
                 eteAppelle2 = true;
             }

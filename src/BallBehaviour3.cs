@@ -32,6 +32,8 @@ public class BallBehaviour3 : MonoBehaviour
     private bool ballLaunch;
 
     public bool enFeu;
+    // Counts the launches and paddle bounces, which set a fresh velocity.
+    int nombreRelance;
 
     public GameObject barreSpaceTitle;
     bool punch;
@@ -163,6 +165,7 @@ public class BallBehaviour3 : MonoBehaviour
     {
 
         ballLaunch = true;
+        nombreRelance++;
         // Sets a base velocity of (±1, -2), then adds an impulse of that same vector times speed;
         // with speed 1.5 the result is (±2.5, -5).
         rb.velocity = new Vector2(direcXAlea, -2);
@@ -189,6 +192,7 @@ public class BallBehaviour3 : MonoBehaviour
             // Clears the incoming velocity so the bounce depends only on where the ball hit the
             // paddle.
             rb.velocity = Vector2.zero;
+            nombreRelance++;
 
             // Horizontal push grows with the distance from the paddle centre; the sign comes from
             // which side was hit, not from distance.
@@ -218,9 +222,10 @@ public class BallBehaviour3 : MonoBehaviour
         enFeu = true;
 
         sr.color = Color.red;
-        // Doubles the velocity for 1.5 seconds, then halves it; a bounce in between changes the
-        // velocity, so the halving applies to the new value.
+        // Doubles the velocity for 1.5 seconds, then halves it, unless a launch or paddle bounce
+        // has set a fresh velocity in between.
         this.rb.velocity = this.rb.velocity * 2;
+        int relanceAvant = nombreRelance;
 
         tr.enabled = true;
 
@@ -229,7 +234,10 @@ public class BallBehaviour3 : MonoBehaviour
         enFeu = false;
 
         sr.color = Color.white;
-        this.rb.velocity = this.rb.velocity / 2;
+        if (nombreRelance == relanceAvant)
+        {
+            this.rb.velocity = this.rb.velocity / 2;
+        }
 
         tr.enabled = false;
 

@@ -61,6 +61,13 @@ public class Regles : Partie
         gameManager.Instance.pauseExp = false;
         Run("wait 0.5");
         Assert.True(Balle.transform.position.y < gel.y && Balle.transform.position.x != gel.x);
+        Run("hit player", "key Escape");
+        gameManager.Instance.pauseExp = true;
+        Run("wait 0.02");
+        gameManager.Instance.pauseExp = false;
+        gel = Balle.transform.position;
+        Run("key Escape", "wait 0.2");
+        Assert.True(Balle.transform.position.y > gel.y);
     }
 
     [Fact]

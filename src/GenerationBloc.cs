@@ -49,11 +49,11 @@ public class GenerationBloc : MonoBehaviour
     {
         espaceEntreBloc = 0.1f;
 
-        for (int c1 = 0; c1 < 4; c1++)
+        for (int ligne = 0; ligne < 4; ligne++)
         {
-            for (int c2 = 0; c2 < 8; c2++)
+            for (int colonne = 0; colonne < 8; colonne++)
             {
-                if (c1 == 0)
+                if (ligne == 0)
                 {
                     tailleX = 0.75f;
                     tailleY = 0.2f;
@@ -62,10 +62,10 @@ public class GenerationBloc : MonoBehaviour
 
                     // The top row only gets black blocks at both ends; the six middle positions
                     // stay empty.
-                    if(c2 == 0 || c2 == 7)
+                    if(colonne == 0 || colonne == 7)
                     {
-                        GameObject blo2 = Instantiate(blocConfig.prefabBlocNoir, new Vector3(c2 * tailleX - 3f, c1 * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
-                        blo2.transform.localScale = new Vector3(1.5f, 1f, 0f);
+                        GameObject bloNoir = Instantiate(blocConfig.prefabBlocNoir, new Vector3(colonne * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                        bloNoir.transform.localScale = new Vector3(1.5f, 1f, 0f);
 
                     }
 
@@ -79,10 +79,10 @@ public class GenerationBloc : MonoBehaviour
 
                     // Rows 1 to 3 step 0.9 across and 0.6 up, so column 7 sits at 7 * 0.9 - 3.15 =
                     // 3.15.
-                    GameObject blo = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3.15f, c1 * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3.15f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     //les blocs id 0 pour le blcools 1 ce sont les blocs normaux
-                    blo.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[0].id;
-                    blo.transform.localScale = new Vector3(1.5f, 1f, 0f);
+                    bloDuRose.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[0].id;
+                    bloDuRose.transform.localScale = new Vector3(1.5f, 1f, 0f);
 
 
 
@@ -104,23 +104,23 @@ public class GenerationBloc : MonoBehaviour
 
         for (int ligne = 0; ligne < 4; ligne++)
         {
-            for (int c2 = 0; c2 < 8; c2++)
+            for (int colonne = 0; colonne < 8; colonne++)
             {
                 if(ligne < 2)
                 {
                     if(ligne == 0)
                     {
-                        if(c2 == 0 || c2 == 3 || c2 == 4 || c2 == 7)
+                        if(colonne == 0 || colonne == 3 || colonne == 4 || colonne == 7)
                         {
                             // tailleX and tailleY are first set at the end of this branch, so the
                             // first block of this level is placed with the values they held
                             // before.
-                            GameObject bloNoir = Instantiate(blocConfig.prefabBlocNoir, new Vector3(c2 * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                            GameObject bloNoir = Instantiate(blocConfig.prefabBlocNoir, new Vector3(colonne * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                             bloNoir.transform.localScale = new Vector3(1.5f, 1f, 0f);
                         }
                         else
                         {
-                            GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                            GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                             bloDuRose.transform.localScale = new Vector3(1.5f, 1f, 0f);
                             bloDuRose.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[0].id;
                         }
@@ -133,7 +133,7 @@ public class GenerationBloc : MonoBehaviour
                     }
                     else
                     {
-                        GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                        GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                         bloDuRose.transform.localScale = new Vector3(1.5f, 1f, 0f);
                         bloDuRose.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[0].id;
                         tailleX = 0.45f;
@@ -145,7 +145,7 @@ public class GenerationBloc : MonoBehaviour
                 }
                 else if (ligne >= 2 && ligne < 4)
                 {
-                    GameObject bloNormal = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloNormal = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     bloNormal.transform.localScale = new Vector3(1.5f, 1f, 0f);
                     // Rows 2 and 3 use the second block type; rows 0 and 1 use the first.
                     bloNormal.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[1].id;
@@ -166,11 +166,11 @@ public class GenerationBloc : MonoBehaviour
         // hold at least four entries.
         for (int ligne = 0; ligne < 8; ligne++)
         {
-            for (int c2 = 0; c2 < 14; c2++)
+            for (int colonne = 0; colonne < 14; colonne++)
             {
                 if (ligne < 2)
                 {
-                    GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloDuRose = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     bloDuRose.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[0].id;
 
 
@@ -185,17 +185,17 @@ public class GenerationBloc : MonoBehaviour
                 }
                 else if (ligne >= 2 && ligne < 4)
                 {
-                    GameObject bloVert = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloVert = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     bloVert.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[1].id;
                 }
                 else if (ligne >= 4 && ligne < 6)
                 {
-                    GameObject bloJaune = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloJaune = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     bloJaune.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[2].id;
                 }
                 else if (ligne >= 6 && ligne < 8)
                 {
-                    GameObject bloOrange = Instantiate(blocConfig.prefab, new Vector3(c2 * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+                    GameObject bloOrange = Instantiate(blocConfig.prefab, new Vector3(colonne * tailleX - 3.25f, ligne * tailleY + 2f, 0f), new Quaternion(0f, 0f, 0f, 0f));
                     bloOrange.GetComponentInChildren<BlocBehaviour>().id = blocConfig.blocTypes[3].id;
                 }
 

@@ -63,7 +63,7 @@ public class BallBehaviour : MonoBehaviour
             if (eteAppelle == false)
             {
                 direcEnreg = direc;
-                direc = new Vector2(0f, 0f);
+                direc = Vector2.zero;
                 eteAppelle = true;
             }
 
@@ -81,7 +81,7 @@ public class BallBehaviour : MonoBehaviour
             {
                 // Under pauseMode, direc is already zero; the direction to keep is in direcEnreg.
                 direcEnreg2 = eteAppelle ? direcEnreg : direc;
-                direc = new Vector2(0f, 0f);
+                direc = Vector2.zero;
                 eteAppelle2 = true;
             }
 
@@ -97,7 +97,7 @@ public class BallBehaviour : MonoBehaviour
         {
             // Holds the ball still every frame while waiting, overriding any direction restored by
             // the pause logic above.
-            direc = new Vector2(0f,0f);
+            direc = Vector2.zero;
             barreSpaceTitle.SetActive(true);
             if(punch == false)
             {

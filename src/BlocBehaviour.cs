@@ -75,7 +75,7 @@ public class BlocBehaviour : MonoBehaviour
             a.GetComponent<BoxCollider2D>().enabled = false;
         }
 
-        parents.transform.DOScale(new Vector2(0f,0f), 0.75f);
+        parents.transform.DOScale(Vector2.zero, 0.75f);
 
         casse = true;
 
